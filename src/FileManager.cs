@@ -4,6 +4,13 @@ using System.Threading.Tasks;
 
 namespace SQLCon
 {
+	interface IFileManager
+	{
+		Task WriteTextToFileAsync(string text, string path, bool append = false);
+		string NormalizePath(string path);
+		string ResolvePath(string path);
+	}
+
 	class FileManager : IFileManager
 	{
 		public async Task WriteTextToFileAsync(string text, string path, bool append = false)

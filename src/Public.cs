@@ -57,7 +57,7 @@ namespace SQLCon
         [Description("Delta DVP PLC Ethernet")]
         DeltaDVPIP,
         [Description("Internal Memory HMIBellafen")]
-        HMIBellafen,
+        HMIEmko,
         [Description("SQL Server")]
         SQLServer
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Windows.Forms;
 
 namespace SQLCon
@@ -35,5 +36,20 @@ namespace SQLCon
         /// <param name="message">Message to log</param>
         /// <param name="level">Logging level for the message</param>
         void Log(string message, LogLevel level);
+    }
+
+    /// <summary>
+    /// Appends each message whose level is at least the output level to the log file.
+    /// </summary>
+    class VBLogger : ILogger
+    {
+        public LogOutputLevel OutputLevel { get; set; } = LogOutputLevel.Informative;
+        public string FilePath { get; set; } = "SQLCon.log";
+
+        public void Log(string message, LogLevel level)
+        {
+            if ((int)level >= (int)OutputLevel)
+                IoC.File.WriteTextToFileAsync($"{DateTime.Now:yyyy-MM-dd HH:mm:ss} [{level}] {message}{Environment.NewLine}", FilePath, true);
+        }
     }
 }

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using static SQLCon.Enumerations;
 namespace SQLCon
 {
     public partial class ctlDeviceDesign : UserControl
@@ -30,6 +29,9 @@ namespace SQLCon
             this.driver = driver;
             this.Load += CtlDeviceDesign_Load;
             this.KeyPress += CtlDeviceDesign_KeyPress;
+            // A UserControl gets no key press while a child has focus, so the children pass theirs on.
+            foreach (Control control in new Control[] { txbDeviceName, txbDeviceAddress, cobProtocol, btnOk, txbDeviceInfor1, txbDeviceInfor2, txbDeviceInfor3 })
+                control.KeyPress += CtlDeviceDesign_KeyPress;
         }
 
         /// <summary>

@@ -18,6 +18,9 @@ namespace SQLCon
 			this.driver = driver;
 			this.Load += new EventHandler(CtlTagDesign_Load);
 			this.KeyPress += new KeyPressEventHandler(CtlTagDesign_KeyPress);
+			// A UserControl gets no key press while a child has focus, so the children pass theirs on.
+			foreach (Control control in new Control[] { txbTagName, txbTagAddress, cobDatatype, btmCheck, btnApply, txbDescription })
+				control.KeyPress += new KeyPressEventHandler(CtlTagDesign_KeyPress);
 		}
 
 		private void CtlTagDesign_KeyPress(object sender, KeyPressEventArgs e)
