@@ -19,7 +19,8 @@ namespace SQLCon
         public string TagName { get; set; }
         public string TagNameDesignMode { get; set; }
         public string TagAddressDesignMode { get; set; }
-        public string TagTypeDesignMode { get; set; }
+        // A new tag starts on "Default", which the tag design's check turns into Word.
+        public string TagTypeDesignMode { get; set; } = "Default";
         public string TagClientAccessDesignMode { get; set; }
         public string TagDescription { get; set; }
 
