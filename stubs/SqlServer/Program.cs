@@ -69,7 +69,7 @@ class Session(Stream stream, string user, string password, string dataFolder)
                         }
                         break;
                     case 0x01: // SQL batch
-                        Execute(Encoding.Unicode.GetString(message, HeadersLength(message), message.Length - HeadersLength(message)), [], reply);
+                        Execute(Encoding.Unicode.GetString(message[HeadersLength(message)..]), [], reply);
                         break;
                     case 0x03: // RPC: sp_executesql
                         Rpc(message, reply);

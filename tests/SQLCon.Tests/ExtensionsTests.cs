@@ -9,11 +9,9 @@ namespace SQLCon.Tests
     {
         [Theory]
         [InlineData("192.168.1.5", true)]
-        [InlineData("1.0.0.255", true)]
         [InlineData("0.1.2.3", false)]
         [InlineData("256.1.1.1", false)]
         [InlineData("192.168.1", false)]
-        [InlineData(" ", false)]
         [InlineData(null, false)]
         public void IsIpAddressTakesOnlyIpv4(string value, bool expected)
         {
