@@ -201,15 +201,13 @@ class Session(Stream stream, string user, string password, string dataFolder)
                 reply.WriteByte((byte)(name.Length / 2));
                 reply.Write(name);
             }
-            var rows = new MemoryStream();
             int count = 0;
             for (; reader.Read(); count++)
             {
-                rows.WriteByte(0xD1);
+                reply.WriteByte(0xD1);
                 for (int i = 0; i < types.Length; i++)
-                    Value(rows, types[i], reader.IsDBNull(i) ? null : reader.GetValue(i));
+                    Value(reply, types[i], reader.IsDBNull(i) ? null : reader.GetValue(i));
             }
-            rows.WriteTo(reply);
             Done(reply, 0x10, 0xC1, count);
         }
         catch (Exception ex) when (ex is SqliteException or InvalidDataException)
