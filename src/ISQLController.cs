@@ -86,7 +86,7 @@ namespace SQLCon
 			}
 			catch (Exception)
 			{
-				return null;
+				throw;
 			}
 			return null;
 		}
@@ -119,7 +119,7 @@ namespace SQLCon
 			}
 			catch (Exception)
 			{
-				return null;
+				throw;
 			}
 		}
 
@@ -132,7 +132,7 @@ namespace SQLCon
 			}
 			catch (Exception)
 			{
-				return null;
+				throw;
 			}
 		}
 
@@ -160,7 +160,7 @@ namespace SQLCon
 			}
 			catch (Exception)
 			{
-				return DateTime.MinValue;
+				throw;
 			}
 		}
 
@@ -230,7 +230,7 @@ namespace SQLCon
 			catch (Exception ex)
 			{
 				Debug.WriteLine(ex.Message);
-				return null;
+				throw;
 			}
 		}
 

@@ -86,8 +86,8 @@ namespace SQLCon.Tests
             closed.Port = "1";
             Assert.Throws<SqlException>(() => closed.Connect());
             var sql = server.Controller();
-            Assert.Null(sql.GetTagInfo("Missing", "AA", "40001", "MBTCP", ""));
-            Assert.Null(sql.GetAllTag("Missing"));
+            Assert.Throws<SqlException>(() => sql.GetTagInfo("Missing", "AA", "40001", "MBTCP", ""));
+            Assert.Throws<SqlException>(() => sql.GetAllTag("Missing"));
             Assert.Throws<SqlException>(() => sql.SetTagValue("Missing", "AA", "40001", "MBTCP", "", "1", "Good"));
         }
 
