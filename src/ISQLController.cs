@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
 using System.Diagnostics;
+using System.Globalization;
 
 namespace SQLCon
 {
@@ -52,7 +53,7 @@ namespace SQLCon
 			return ExecuteNonQueryProcedure(ConnectionString, sqlText,
 				Parameter("@tbName", tbName), Parameter("@macAddress", macAddress), Parameter("@name", name), Parameter("@address", address),
 				Parameter("@protocol", protocol.ToString()), Parameter("@deviceParameters", deviceParameters), Parameter("@dataType", dataType.ToString()),
-				Parameter("@gain", gain.ToString()), Parameter("@offset", offset.ToString()), Parameter("@clientAccess", clientAccess), Parameter("@timeout", timeout.ToString()));
+				Parameter("@gain", gain.ToString(CultureInfo.InvariantCulture)), Parameter("@offset", offset.ToString(CultureInfo.InvariantCulture)), Parameter("@clientAccess", clientAccess), Parameter("@timeout", timeout.ToString()));
 		}
 
 		public int SetTagValue(string tbName, string macAddress, string address, string protocol, string deviceParams, string value, string status)

@@ -1,6 +1,7 @@
 using System;
 using System.Data.SqlClient;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Xunit;
@@ -50,7 +51,10 @@ namespace SQLCon.Tests
             Assert.True(sql.Connect());
             sql.CreateTable("Tags");
             sql.CreateTable("Tags");
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("tr-TR"); // writes 1.5 as "1,5"
             Assert.Equal(1, sql.CreateTag("Tags", "AA", "Level", "40001", "MBTCP", "10.0.0.2|502|1", "Word", 1.5, -2, "ReadWrite", 30));
+            CultureInfo.CurrentCulture = culture;
             sql.CreateTag("Tags", "AA", "Level again", "40001", "MBTCP", "10.0.0.2|502|1", "Word", 1, 0, "ReadWrite", 30);
             sql.CreateTag("Tags", "AA", "Flow", "40002", "MBTCP", "10.0.0.2|502|1", "Float", 1, 0, "ReadOnly", 30);
             sql.CreateTag("Tags", "BB", "Level", "40001", "MBRTU", "7||", "Word", 1, 0, "ReadWrite", 10);
