@@ -139,15 +139,13 @@ namespace SQLCon
 
 		public DataTable GetAllDataInDevice(string tbName, string macAddress)
 		{
-			var dt = ExecuteQuery(ConnectionString, "select * from " + QuoteTableName(tbName) + " where " +
+			return ExecuteQuery(ConnectionString, "select * from " + QuoteTableName(tbName) + " where " +
 					"MacAddress = @macAddress", Parameter("@macAddress", macAddress));
-			return dt;
 		}
 
 		public DataTable GetAllData(string tbName)
 		{
-			var dt = ExecuteQuery(ConnectionString, "select * from " + QuoteTableName(tbName));
-			return dt;
+			return ExecuteQuery(ConnectionString, "select * from " + QuoteTableName(tbName));
 		}
 
 		public DateTime GetSystemDateTime()
@@ -180,7 +178,7 @@ namespace SQLCon
 
 		private static SqlParameter Parameter(string name, string value)
 		{
-			return new SqlParameter(name, (object)value ?? string.Empty);
+			return new SqlParameter(name, value ?? string.Empty);
 		}
 
 		private int ExecuteNonQueryProcedure(string connectionString, string procedure, params SqlParameter[] parameters)

@@ -51,7 +51,7 @@ namespace SQLCon
             // The handler is hooked before DataSource is set, so binding the list and setting
             // SelectedItem below both run it. Each run clears and relabels the three info boxes.
             cobProtocol.SelectedValueChanged += CobProtocol_SelectedValueChanged;
-            foreach (Protocol protocol in Enum.GetValues(typeof(Protocol)).Cast<Protocol>())
+            foreach (Protocol protocol in Enum.GetValues(typeof(Protocol)))
             {
                 string description = protocol.GetDescription();
                 protocolSource.Add(description);
