@@ -74,20 +74,13 @@ namespace SQLCon
 
 		public SqlTag GetTagInfo(string tbName, string macAddress, string address, string protocol, string deviceParams)
 		{
-			try
+			var dt = ExecuteQuery(ConnectionString, "select * from " + QuoteTableName(tbName) + " where " +
+					"MacAddress = @macAddress and Address = @address and Protocol = @protocol and DeviceParameters = @deviceParams",
+					Parameter("@macAddress", macAddress), Parameter("@address", address), Parameter("@protocol", protocol), Parameter("@deviceParams", deviceParams));
+			if (dt.Rows.Count > 0)
 			{
-				var dt = ExecuteQuery(ConnectionString, "select * from " + QuoteTableName(tbName) + " where " +
-						"MacAddress = @macAddress and Address = @address and Protocol = @protocol and DeviceParameters = @deviceParams",
-						Parameter("@macAddress", macAddress), Parameter("@address", address), Parameter("@protocol", protocol), Parameter("@deviceParams", deviceParams));
-				if (dt != null && dt.Rows.Count > 0)
-				{
-					var dr = dt.Rows[0];
-					return dr.ToObject<SqlTag>();
-				}
-			}
-			catch (Exception)
-			{
-				throw;
+				var dr = dt.Rows[0];
+				return dr.ToObject<SqlTag>();
 			}
 			return null;
 		}
@@ -112,29 +105,15 @@ namespace SQLCon
 		}
 		public IEnumerable<SqlTag> GetAllTagInDevice(string tbName, string macAddress)
 		{
-			try
-			{
-				var dt = ExecuteQuery(ConnectionString, "select * from " + QuoteTableName(tbName) + " where " +
-						"MacAddress = @macAddress", Parameter("@macAddress", macAddress));
-				return dt.ToObjects<SqlTag>();
-			}
-			catch (Exception)
-			{
-				throw;
-			}
+			var dt = ExecuteQuery(ConnectionString, "select * from " + QuoteTableName(tbName) + " where " +
+					"MacAddress = @macAddress", Parameter("@macAddress", macAddress));
+			return dt.ToObjects<SqlTag>();
 		}
 
 		public IEnumerable<SqlTag> GetAllTag(string tbName)
 		{
-			try
-			{
-				var dt = ExecuteQuery(ConnectionString, "select * from " + QuoteTableName(tbName));
-				return dt.ToObjects<SqlTag>();
-			}
-			catch (Exception)
-			{
-				throw;
-			}
+			var dt = ExecuteQuery(ConnectionString, "select * from " + QuoteTableName(tbName));
+			return dt.ToObjects<SqlTag>();
 		}
 
 		public DataTable GetAllDataInDevice(string tbName, string macAddress)
@@ -150,17 +129,10 @@ namespace SQLCon
 
 		public DateTime GetSystemDateTime()
 		{
-			try
-			{
-				var dt = ExecuteQuery(ConnectionString, "select getdate()");
-				if (dt != null && dt.Rows.Count == 1)
-					return Convert.ToDateTime(dt.Rows[0][0].ToString());
-				return DateTime.MinValue;
-			}
-			catch (Exception)
-			{
-				throw;
-			}
+			var dt = ExecuteQuery(ConnectionString, "select getdate()");
+			if (dt.Rows.Count == 1)
+				return Convert.ToDateTime(dt.Rows[0][0].ToString());
+			return DateTime.MinValue;
 		}
 
 		private static string QuoteTableName(string tbName)
